@@ -1,0 +1,83 @@
+using System;
+
+using System.Xml;
+namespace Dorrarex.jalvotra.Model
+{
+   /// <summary>
+   /// Looks up "items" elements from DataBase.xml by id, through a weakly referenced cache.
+   /// </summary>
+   internal class ModelControl:IModelControl
+    {
+        private ModelCache Buffer = new ModelCache();
+        private string path = string.Empty;
+        public ModelControl(string filepath)
+        {
+            // filepath must end with a path separator.
+            path = filepath+"DataBase.xml";
+        }
+        private void setCache(string key)
+        {
+            object o = null;
+            string pathname = path;
+            XmlDocument doc = new XmlDocument();
+                // The whole file is reloaded each time a key misses the cache, even for keys that
+                // do not exist in it.
+                doc.Load(pathname);
+                XmlNode root = doc.SelectSingleNode("root");
+                XmlNodeList roots = root.ChildNodes;
+                foreach (XmlNode xn in roots)
+                {
+
+                    // The cast throws on any child of root that is not an element.
+                    XmlElement xe = (XmlElement)xn;
+                    if (xe.Name == "items")
+                    {
+                        if (xe.GetAttribute("id") == key)
+                        {
+                            o = xe;
+                            Buffer[key] = o;
+                            break;
+                            
+                        }
+
+                    }
+
+
+                }
+                            }
+        public string getTVname(string key)
+        {
+            object o = getCache(key);
+            XmlElement xe = (XmlElement)o;
+            if (o == null)
+            {
+                // An id that is not found falls back to the key itself.
+                return key;
+            }
+            else
+            {
+                return xe.GetAttribute("name");
+            }
+            
+        }
+        /// <summary>
+        /// 获取缓存值，如果值为空则先加载缓存
+        /// </summary>
+        /// <param name="key">键</param>
+        /// <returns>值</returns>
+        public object getCache(string key)
+        {
+
+            object o = null;
+            o = Buffer[key];
+            if (o == null)
+            {
+                setCache(key);
+                // Reads the cache again rather than using the loaded element. A collection in
+                // between could still make this return null.
+                o = Buffer[key];
+            }
+            return o;
+        }
+    }
+}
