@@ -17,7 +17,7 @@ namespace Dorrarex.jalvotra.BLL
         /// </summary>
         public static bool sysreg = false;
         private string path = string.Empty;
-        MsgCache Buffer = new MsgCache();
+        Model.ModelCache Buffer = new Model.ModelCache();
         public Message(string filepath)
         {
             // The file name is appended directly, so filepath must already end with a path

@@ -21,7 +21,7 @@ namespace Dorrarex.jalvotra.Tools
                 string values = "select * from [" + (sheetname ?? "").Replace("[", "").Replace("]", "") + "$];";
                 // 更改配置文件
                 XmlDocument xd = new XmlDocument();
-                xd.Load(System.AppDomain.CurrentDomain.BaseDirectory + "Bin\\config.ini");// 载入xml
+                xd.Load(System.AppDomain.CurrentDomain.BaseDirectory + "bin\\config.ini");// 载入xml
 
                 XmlNode root = xd.SelectSingleNode("root");// 读取根节点根节点
                 XmlNodeList nl = root.ChildNodes;// 读每个节点
@@ -34,7 +34,7 @@ namespace Dorrarex.jalvotra.Tools
                         break;
                     }
                 }
-                xd.Save(System.AppDomain.CurrentDomain.BaseDirectory + "Bin\\config.ini");
+                xd.Save(System.AppDomain.CurrentDomain.BaseDirectory + "bin\\config.ini");
 
                 winform wf = new winform();
                 wf.getXmlCmppbll(values, 0,  "excel");

@@ -18,14 +18,14 @@ namespace Dorrarex.jalvotra.webUI.menu
     {
 
         /// <summary>
-        /// Reads Bin\menu.xml and builds the JavaScript for Docs.classData and Docs.icons in the
+        /// Reads bin\menu.xml and builds the JavaScript for Docs.classData and Docs.icons in the
         /// format shown above.
         /// </summary>
         public string getMenu()
         {
             string menustr = string.Empty;
             string titlestr = string.Empty;
-            string path = AppDomain.CurrentDomain.BaseDirectory + @"Bin\menu.xml";
+            string path = AppDomain.CurrentDomain.BaseDirectory + @"bin\menu.xml";
             XmlDocument doc = new XmlDocument();
             doc.Load(path);
             XmlNode root = doc.SelectSingleNode("menu");

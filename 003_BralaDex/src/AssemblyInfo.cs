@@ -1,0 +1,4 @@
+using System.Reflection;
+
+[assembly: AssemblyVersion(BralaDex.Ver.version)]
+[assembly: AssemblyFileVersion(BralaDex.Ver.version)]
