@@ -59,7 +59,7 @@ namespace Dorrarex.jalvotra.Tools
 						returnHTML += "<ul><li id='" + dt.Rows[i][0].ToString().Trim() + "'><span type='0'>" + dt.Rows[i][1].ToString().Trim() + "</span>\r\n";
 					}
 					//判读数据集的主键长度如果相同则生成</li><li id='..'><span>..</span>\r\n
-					else if ((dt.Rows[i][0].ToString().Trim().Replace(dt.Rows[i - 1][0].ToString().Trim(), "").Length == dt.Rows[i][0].ToString().Trim().Length) || (dt.Rows[i - 1][0].ToString().Trim().Length == dt.Rows[i][0].ToString().Trim().Length))
+					else if (dt.Rows[i - 1][0].ToString().Trim().Length == dt.Rows[i][0].ToString().Trim().Length)
 					{
 						returnHTML += "</li><li id='" + dt.Rows[i][0].ToString().Trim() + "'><span type='0'>" + dt.Rows[i][1].ToString().Trim() + "</span>\r\n";
 					}
