@@ -35,6 +35,7 @@ namespace Tests
         public void Unregistered_TheTrialIsOver_AndTheDataCallNeverReachesTheEngine()
         {
             Assert.Throws<NullReferenceException>(() => new winform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
+            Assert.Throws<NullReferenceException>(() => new webform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
         }
 
         [Fact]
@@ -46,7 +47,11 @@ namespace Tests
                 item["productcode"].InnerText = "203012ABCD";
                 item["sysinfo"].InnerText = "BFEBFBFF000306A9";
                 item["regeditinfo"].InnerText = "12345";
-            }, () => Assert.Equal("注册信息与本机不符，请重新注册", new winform().getXmlCmppbll("select * from tb_Test;", 0, "sql")));
+            }, () =>
+            {
+                Assert.Equal("注册信息与本机不符，请重新注册", new winform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
+                Assert.Equal("注册信息与本机不符，请重新注册", new webform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
+            });
         }
 
         [Fact]

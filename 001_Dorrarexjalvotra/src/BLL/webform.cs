@@ -370,7 +370,7 @@ namespace Dorrarex.jalvotra.BLL
                     result = 0;
                 }
 
-                if (!(DateTime.Now.Year * 100 + DateTime.Now.Month > Convert.ToInt16(c)))
+                if (!(DateTime.Now.Year * 100 + DateTime.Now.Month > Convert.ToInt32(c)))
                 {
                     eng = BFactory.getEnginer(path);
                 }
