@@ -150,6 +150,7 @@ namespace Dorrarex.jalvotra.Tools
         {
             if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll)
             {
+                timer1.Enabled = true;
             }
         }
 
