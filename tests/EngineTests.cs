@@ -22,10 +22,7 @@ namespace Tests
 
         public SqlServerFixture()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             server = Process.Start(new ProcessStartInfo("python3", "tds_sqlite.py --port " + port + " --db " + db)
             {
                 UseShellExecute = false,
@@ -36,6 +33,16 @@ namespace Tests
             ConnStr = "Data Source=127.0.0.1," + port + ";Initial Catalog=jalvotra;User ID=sa;Password=jalvotra;Pooling=false";
             string schema = setup.getFileContent(setup.getFiles("tables")[0]);
             SchemaResult = EngineTests.Engine().visitBLL(schema, "Sql", ConnStr, 0, 20);
+        }
+
+        // A port of 127.0.0.1 that nothing listens on.
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         public void Dispose()

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -14,10 +13,7 @@ namespace Tests
         [Fact]
         public void Webform_HostedByAspNet_AnswersSoapCalls()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = SqlServerFixture.FreePort();
             string serve = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory + "../../../../001_Dorrarexjalvotra/web/serve");
             Process host = Process.Start(new ProcessStartInfo("bash", serve + " " + port) { UseShellExecute = false });
             try
