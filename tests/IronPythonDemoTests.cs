@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Tests
 {
+    // Windows Forms under Mono is not safe to use from two threads at once.
+    [Collection("WinForms")]
     public class IronPythonDemoTests
     {
         [Fact]

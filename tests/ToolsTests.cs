@@ -8,6 +8,8 @@ using Xunit;
 
 namespace Tests
 {
+    // Windows Forms under Mono is not safe to use from two threads at once.
+    [Collection("WinForms")]
     public class ToolsTests
     {
         private static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
