@@ -4,7 +4,7 @@
 It speaks enough TDS (7.4) for Mono's System.Data.SqlClient -- PRELOGIN, LOGIN7, SQL batches and
 Transaction Manager requests -- and executes the statements on a SQLite database file, after
 rewriting the few T-SQL forms this project sends that SQLite lacks. Every result column is sent
-as NVARCHAR. /work/shared/NOTES.md records what the client needs of the server.
+as NVARCHAR.
 
 Usage: python3 stubs/SqlServer/tds_sqlite.py --port 14330 --db /path/file.db
 """
