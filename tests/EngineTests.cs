@@ -86,21 +86,21 @@ namespace Tests
         public void ModelForms_InsertSelectUpdateDelete()
         {
             Enginer eng = Engine();
-            Assert.Equal("", eng.visitBLL(Row("标题一", "model"), "test0", "Sql", conn, 0, 20));
+            Assert.Equal("", eng.visitBLL(Row("标题'一", "model"), "test0", "Sql", conn, 0, 20));
             Assert.Equal(1, eng.RowCount);
 
             string[] select = { "编号", "标题", "内容详情", "记录时间", "DataFileld", "DataFileld='model'" };
             Assert.Equal("", eng.visitBLL(select, "test3", "Sql", conn, 0, 20));
             string xml = eng.Ds.GetXml();
             Assert.Contains("<tb_Test>", xml);
-            Assert.Contains("<标题>标题一</标题>", xml);
+            Assert.Contains("<标题>标题'一</标题>", xml);
             Assert.Contains("<内容详情>内容</内容详情>", xml);
             string id = eng.Ds.Tables["tb_Test"].Rows[0]["编号"].ToString();
 
             eng = Engine();
-            Assert.Equal("", eng.visitBLL(new[] { "", "新标题", "", "", "", "AutoID=" + id }, "test2", "Sql", conn, 0, 20));
+            Assert.Equal("", eng.visitBLL(new[] { "", "新'标题", "", "", "", "AutoID=" + id }, "test2", "Sql", conn, 0, 20));
             Assert.Equal(1, eng.RowCount);
-            Assert.Equal(1, Count("Title='新标题' and Description='内容'"));
+            Assert.Equal(1, Count("Title='新''标题' and Description='内容'"));
             Assert.Equal("", eng.visitBLL(new[] { "AutoID=" + id }, "test1", "Sql", conn, 0, 20));
             Assert.Equal(1, eng.RowCount);
             Assert.Equal(0, Count("DataFileld='model'"));
@@ -113,7 +113,7 @@ namespace Tests
             Assert.Equal(2, Count("DataFileld='tran'"));
 
             string[] failing = { "", "c", "", "", "", "NoSuchColumn=1" };
-            Assert.Equal("", Engine().visitBLL(new[] { Row("d", "rollback"), failing }, new[] { "test0", "test2" }, "Sql", conn, 0, 20));
+            Assert.Contains("no such column: NoSuchColumn", Engine().visitBLL(new[] { Row("d", "rollback"), failing }, new[] { "test0", "test2" }, "Sql", conn, 0, 20));
             Assert.Equal(0, Count("DataFileld='rollback'"));
         }
 
@@ -124,6 +124,8 @@ namespace Tests
             Assert.Equal("", eng.visitBLL(Row("w", "where"), "test0", "Sql", conn, 0, 20));
             Assert.Equal("", eng.visitBLL("DataFileld='where'", "test3", "Sql", conn, 0, 20));
             Assert.Equal("w", eng.Ds.Tables["tb_Test"].Rows[0]["Title"]);
+            Assert.Equal("", eng.visitBLL("DataFileld='where' and Title<>'deleted'", "test3", "Sql", conn, 0, 20));
+            Assert.Equal("w", eng.Ds.Tables["tb_Test"].Rows[0]["Title"]);
             Assert.Equal("", eng.visitBLL("update tb_Test set Title='w2' where DataFileld='where'", "test3", "Sql", conn, 0, 20));
             Assert.Equal(1, eng.RowCount);
             Assert.Equal("", eng.visitBLL("DataFileld='where'", "test1", "Sql", conn, 0, 20));
@@ -131,6 +133,14 @@ namespace Tests
             Assert.Equal("", eng.visitBLL("insert into tb_Test (Title, DataFileld) values ('raw', 'raw')", "Sql", conn, 0, 20));
             Assert.Equal(1, eng.RowCount);
             Assert.Equal(1, Count("Title='raw'"));
+
+            // Upper-case keywords: one query, and a batch that ends in a query.
+            eng = Engine();
+            Assert.Equal("", eng.visitBLL("SELECT Title FROM tb_Test WHERE DataFileld='raw'", "Sql", conn, 0, 20));
+            Assert.Equal("raw", eng.Ds.Tables["table"].Rows[0]["Title"]);
+            eng = Engine();
+            Assert.Equal("", eng.visitBLL("INSERT INTO tb_Test (Title, DataFileld) VALUES ('up', 'upper');SELECT Title FROM tb_Test WHERE DataFileld='upper';", "Sql", conn, 0, 20));
+            Assert.Equal("up", eng.Ds.Tables["table"].Rows[0]["Title"]);
         }
 
         [Fact]
@@ -139,6 +149,27 @@ namespace Tests
             Assert.Contains("no such table: nowhere", Engine().visitBLL("select * from nowhere;", "Sql", conn, 0, 20));
             Assert.Equal("error 01", Engine().visitBLL("AutoID=1", "test2", "Sql", conn, 0, 20));
             Assert.Equal("error 01", Engine().visitBLL(Row("x", "x"), "test4", "Sql", conn, 0, 20));
+        }
+
+        [Fact]
+        public void ModelFile_WithComments_AndTheAutoidColumnLast()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                File.WriteAllText(dir + "DataBase.xml", "<root><!-- models --><items id='last' name='tb_Last'>"
+                    + "<item type='nvarchar'>Title</item><!-- key --><item type='autoid'>AutoID</item></items></root>");
+                Enginer eng = BFactory.getEnginer(dir);
+                Assert.Equal("", eng.visitBLL("create table tb_Last (Title nvarchar(20), AutoID int IDENTITY(1,1) NOT NULL PRIMARY KEY)", "Sql", conn, 0, 20));
+                Assert.Equal("", eng.visitBLL(new[] { "末", "" }, "last0", "Sql", conn, 0, 20));
+                Assert.Equal(1, eng.RowCount);
+                Assert.Equal("tb_Last", eng.visitBLLNAME("last", "Sql", conn));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
@@ -152,10 +183,10 @@ namespace Tests
         public void MessageOfADataSet_IsWebformsAnswer()
         {
             Enginer eng = Engine();
-            Assert.Equal("", eng.visitBLL(Row("m", "message"), "test0", "Sql", conn, 0, 20));
+            Assert.Equal("", eng.visitBLL(Row("m&<", "message"), "test0", "Sql", conn, 0, 20));
             Assert.Equal("", eng.visitBLL("select Title, DataFileld from tb_Test where DataFileld='message';", "Sql", conn, 0, 20));
             Assert.Equal("<root><table><row><title>Title</title><title>DataFileld</title></row>"
-                + "<row><cloumn>m</cloumn><cloumn>message</cloumn></row></table></root>",
+                + "<row><cloumn>m&amp;&lt;</cloumn><cloumn>message</cloumn></row></table></root>",
                 new Message(Bin).getMessage(eng.Ds));
         }
     }

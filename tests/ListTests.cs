@@ -68,6 +68,7 @@ namespace Tests
             Assert.Equal("<div class=\"pagelist\"><a href=\"list.aspx?id=k00&page=0\">第一页</a>"
                 + "<a href=\"list.aspx?id=k00&page=0\">上一页</a>"
                 + "<a href=\"list.aspx?id=k10&page=1\">2</a>"
+                + "<a href=\"list.aspx?id=k20&page=2\">3</a>"
                 + "<a href=\"list.aspx?id=k20&page=2\">下一页</a>"
                 + "<a href=\"list.aspx?id=k20&page=2\">最后页</a></div>",
                 List.getPageList(dt, "list.aspx?id=", 10, 5, 1));
@@ -87,7 +88,7 @@ namespace Tests
             Assert.Contains("goPage('1');\" style='font-family:Webdings;'>7</a>", html);
             Assert.Contains("goPage('2');\">2</a></li><li><a href='###' onclick=\"javascript:goPage('3');\">3</a></li><li><input", html);
             Assert.DoesNotContain(">4</a>", html);
-            Assert.Contains("value='3'", html);
+            Assert.Contains("value='2'", html);
             Assert.Contains("goPage('3');\" style='font-family:Webdings;'>8</a>", html);
             Assert.Contains("goPage('3');\" style='font-family:Webdings;'>:</a>", html);
 

@@ -33,6 +33,9 @@ namespace Tests
                 string rights = "1,3";
                 Assert.Equal(head + orders + goods + "document.write(d);", dtree.getControlMenu(file, "Shop", "alt", ref rights));
                 Assert.Equal("Orders,Goods,", rights);
+                rights = "13";
+                Assert.Equal(head + "document.write(d);", dtree.getControlMenu(file, "Shop", "alt", ref rights));
+                Assert.Equal("", rights);
                 Assert.Equal(head + orders + users + goods + "document.write(d);", dtree.getControlMenu(file, "Shop", "alt"));
                 Assert.Equal(head.Replace("new dTree", "new CheckBoxdTree") + orders + users + goods + "document.write(d);",
                     dtree.getCheckboxControl(file, "Shop", "alt"));

@@ -51,6 +51,8 @@ namespace Tests
             {
                 Assert.Equal("注册信息与本机不符，请重新注册", new winform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
                 Assert.Equal("注册信息与本机不符，请重新注册", new webform().getXmlCmppbll("select * from tb_Test;", 0, "sql"));
+                Assert.Equal("注册信息与本机不符，请重新注册", new winform().getBllName("test", "sql"));
+                Assert.Equal("注册信息与本机不符，请重新注册", new webform().getBllName("test", "sql"));
             });
         }
 

@@ -24,7 +24,7 @@ namespace Tests
 
             string[] files = setup.getFiles("tables");
             Assert.Equal(new[] { Base + "sql\\tables\\tb_Test.sql" }, files);
-            Assert.Equal(File.ReadAllText(Base + "sql/tables/tb_Test.sql").Replace("\n", ""), setup.getFileContent(files[0]));
+            Assert.Equal(File.ReadAllText(Base + "sql/tables/tb_Test.sql").Replace("\n", "\r\n"), setup.getFileContent(files[0]));
         }
 
         [Fact]

@@ -1,10 +1,11 @@
 #!/usr/bin/env python3
 """A small stand-in for SQL Server, written for this project's tests and runs.
 
-It speaks enough TDS (7.4) for Mono's System.Data.SqlClient -- PRELOGIN, LOGIN7, SQL batches and
-Transaction Manager requests -- and executes the statements on a SQLite database file, after
-rewriting the few T-SQL forms this project sends that SQLite lacks. Every result column is sent
-as NVARCHAR.
+It speaks enough TDS (7.4) for Mono's System.Data.SqlClient -- PRELOGIN, LOGIN7, SQL batches,
+sp_executesql calls (how the client sends a statement with parameters) and Transaction Manager
+requests -- and executes the statements on a SQLite database file, after rewriting the few T-SQL
+forms this project sends that SQLite lacks. Parameters are taken as text; every result column is
+sent as NVARCHAR.
 
 Usage: python3 stubs/SqlServer/tds_sqlite.py --port 14330 --db /path/file.db
 """
@@ -15,7 +16,7 @@ import socketserver
 import sqlite3
 import struct
 
-SQL_BATCH, ATTENTION, LOGIN7, TRANS_MGR, PRELOGIN = 0x01, 0x06, 0x10, 0x0E, 0x12  # packet types
+SQL_BATCH, RPC, ATTENTION, LOGIN7, TRANS_MGR, PRELOGIN = 0x01, 0x03, 0x06, 0x10, 0x0E, 0x12  # packet types
 DONE_MORE, DONE_ERROR, DONE_COUNT, DONE_ATTN = 0x01, 0x02, 0x10, 0x20             # DONE status bits
 COLLATION = bytes.fromhex('0904d00034')  # Latin1_General_CI_AS; NVARCHAR needs one
 txn_ids = itertools.count(1)
@@ -57,8 +58,8 @@ def token(kind, body):  # tokens with a 2-byte length
     return struct.pack('<BH', kind, len(body)) + body
 
 
-def done(status=0, count=0, curcmd=0):
-    return struct.pack('<BHHQ', 0xFD, status, curcmd, count)
+def done(status=0, count=0, curcmd=0, kind=0xFD):  # kind: DONE, or DONEINPROC 0xFF / DONEPROC 0xFE
+    return struct.pack('<BHHQ', kind, status, curcmd, count)
 
 
 def envchange(kind, new=b'', old=b''):
@@ -83,11 +84,55 @@ def result_set(names, rows):
     return b''.join(out)
 
 
+def rpc_params(data):
+    """The parameters of an RPC request (after ALL_HEADERS): [(name, text or None)]. Character
+    types only: NVARCHAR/NCHAR, also as (max) in PLP chunks, and NTEXT (long statements)."""
+    name_len, = struct.unpack_from('<H', data)
+    pos = 4 if name_len == 0xFFFF else 2 + 2 * name_len  # proc id, or its name
+    pos += 2  # option flags
+    out = []
+    while pos < len(data):
+        n = data[pos]
+        name = data[pos + 1:pos + 1 + 2 * n].decode('utf-16-le')
+        pos += 1 + 2 * n + 1  # name, status flags
+        kind = data[pos]
+        if kind in (0xE7, 0xEF):  # NVARCHAR, NCHAR: max length, collation
+            size, = struct.unpack_from('<H', data, pos + 1)
+            pos += 3 + 5
+            if size == 0xFFFF:  # (max): total length, then chunks up to a 0 chunk
+                total, = struct.unpack_from('<Q', data, pos)
+                pos += 8
+                value = None if total == 0xFFFFFFFFFFFFFFFF else b''
+                while value is not None:
+                    chunk, = struct.unpack_from('<I', data, pos)
+                    pos += 4
+                    if not chunk:
+                        break
+                    value += data[pos:pos + chunk]
+                    pos += chunk
+            else:
+                length, = struct.unpack_from('<H', data, pos)
+                pos += 2
+                value = None if length == 0xFFFF else data[pos:pos + length]
+                pos += 0 if value is None else length
+        elif kind == 0x63:  # NTEXT: max length, collation, 4-byte length
+            pos += 5 + 5
+            length, = struct.unpack_from('<i', data, pos)
+            pos += 4
+            value = None if length < 0 else data[pos:pos + length]
+            pos += max(length, 0)
+        else:
+            raise sqlite3.NotSupportedError('tds_sqlite: parameter type 0x%02X not supported' % kind)
+        out.append((name, None if value is None else value.decode('utf-16-le')))
+    return out
+
+
 # PRELOGIN reply: option list (VERSION, ENCRYPTION) then data; encryption 2 = not supported
 PRELOGIN_REPLY = struct.pack('>BHHBHHB', 0, 11, 6, 1, 17, 1, 0xFF) + bytes([10, 0, 0, 0, 0, 0, 2])
-# LOGINACK: interface 1, TDS 7.4 (74 00 00 04), program name, server version 10.0
+# LOGINACK: interface 1, TDS 7.4 (74 00 00 04), program name, server version 10.0; then the
+# server's collation (ENVCHANGE 7), which the client writes into every text parameter
 LOGIN_REPLY = token(0xAD, b'\x01\x74\x00\x00\x04' + b_varchar('Microsoft SQL Server')
-                    + bytes([10, 0, 0, 0])) + done()
+                    + bytes([10, 0, 0, 0])) + envchange(7, COLLATION) + done()
 
 
 class Handler(socketserver.BaseRequestHandler):
@@ -135,11 +180,15 @@ class Handler(socketserver.BaseRequestHandler):
                     self.send(LOGIN_REPLY)
                 elif kind == ATTENTION:
                     self.send(done(DONE_ATTN))
-                elif kind in (SQL_BATCH, TRANS_MGR):
+                elif kind in (SQL_BATCH, RPC, TRANS_MGR):
                     body = data[struct.unpack('<I', data[:4])[0]:]  # skip ALL_HEADERS
                     try:
-                        self.send(self.batch(body.decode('utf-16-le')) if kind == SQL_BATCH
-                                  else self.transaction(struct.unpack('<H', body[:2])[0]))
+                        if kind == SQL_BATCH:
+                            self.send(self.batch(body.decode('utf-16-le')))
+                        elif kind == RPC:
+                            self.send(self.execute_sql(rpc_params(body)))
+                        else:
+                            self.send(self.transaction(struct.unpack('<H', body[:2])[0]))
                     except sqlite3.Error as e:
                         self.send(error(str(e)) + done(DONE_ERROR))
                 else:
@@ -147,14 +196,14 @@ class Handler(socketserver.BaseRequestHandler):
         except (EOFError, ConnectionError):
             pass
 
-    def batch(self, text):
+    def batch(self, text, args=(), kind=0xFD):
         """Run statement by statement; DONE_MORE between, stop at the first error."""
         out, last = [], (0, 0, 0)
         for i, sql in enumerate(statements(text)):
             if i:
-                out.append(done(DONE_MORE | last[0], *last[1:]))
+                out.append(done(DONE_MORE | last[0], *last[1:], kind=kind))
             try:
-                cur = self.db.execute(sql)
+                cur = self.db.execute(sql, args)
             except sqlite3.Error as e:
                 out.append(error(str(e)))
                 last = (DONE_ERROR, 0, 0)
@@ -165,7 +214,15 @@ class Handler(socketserver.BaseRequestHandler):
                 last = (DONE_COUNT, len(rows), 0xC1)
             else:
                 last = (DONE_COUNT, cur.rowcount, 0) if cur.rowcount >= 0 else (0, 0, 0)
-        return b''.join(out) + done(*last)
+        return b''.join(out) + done(*last, kind=kind)
+
+    def execute_sql(self, params):
+        """sp_executesql: the statement, the declarations, then the values, bound by name (@p0).
+        Each statement ends in DONEINPROC, then come RETURNSTATUS and DONEPROC."""
+        values = {name.lstrip('@'): value for name, value in params[2:]}
+        out = self.batch(params[0][1], values, 0xFF)
+        failed = out[-12] & DONE_ERROR  # the last DONEINPROC's status
+        return out + struct.pack('<Bi', 0x79, 1 if failed else 0) + done(failed, kind=0xFE)
 
     def transaction(self, request):
         """Transaction Manager request: 5 begin, 7 commit, 8 rollback."""

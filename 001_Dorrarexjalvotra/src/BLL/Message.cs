@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Security;
 using System.Xml;
 
 namespace Dorrarex.jalvotra.BLL
@@ -84,8 +85,7 @@ namespace Dorrarex.jalvotra.BLL
         }
         /// <summary>
         /// Writes each table as a title row of column names followed by one row per data row.
-        /// Values are inserted without XML escaping, so a value containing &lt; or &amp; makes the
-        /// result malformed.
+        /// Names and values are XML-escaped.
         /// </summary>
         public string getMessage(DataSet ds)
         {
@@ -98,7 +98,7 @@ namespace Dorrarex.jalvotra.BLL
                 for (int i = 0; i < ds.Tables[dt].Columns.Count; i++)
                 {
 
-                    spar = spar + @"<title>" + ds.Tables[dt].Columns[i].ColumnName.Trim() + "</title>";
+                    spar = spar + @"<title>" + SecurityElement.Escape(ds.Tables[dt].Columns[i].ColumnName.Trim()) + "</title>";
                 }
                 spar += "</row>";
                 sreturn = sreturn + "<table>" + spar;
@@ -113,7 +113,7 @@ namespace Dorrarex.jalvotra.BLL
 
                         // The element name "cloumn" is the spelling readers of this XML expect, so
                         // changing it breaks them.
-                        sreturn = sreturn + "<cloumn>" + ds.Tables[dt].Rows[o][i].ToString().Trim() + "</cloumn>";
+                        sreturn = sreturn + "<cloumn>" + SecurityElement.Escape(ds.Tables[dt].Rows[o][i].ToString().Trim()) + "</cloumn>";
 
                     }
                     sreturn += "</row>";

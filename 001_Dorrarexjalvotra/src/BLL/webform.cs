@@ -195,8 +195,15 @@ namespace Dorrarex.jalvotra.BLL
         // 获取表/视图名称
         public string getBllName(string key, string conntype)
         {
-            sysInit(conntype);
-            return eng.visitBLLNAME(key, sqltype, connstr);
+            int result = sysInit(conntype);
+            if (result == 0)
+            {
+                return eng.visitBLLNAME(key, sqltype, connstr);
+            }
+            else
+            {
+                return msg.getMessage("reg" + result);
+            }
         }
 
         // 校验注册信息

@@ -259,8 +259,15 @@ namespace Dorrarex.jalvotra.BLL
         }
         public string getBllName(string key, string conntype)
         {
-            sysInit(conntype);
-            return eng.visitBLLNAME(key,sqltype,connstr);
+            int regs = sysInit(conntype);
+            if (regs == 0)
+            {
+                return eng.visitBLLNAME(key,sqltype,connstr);
+            }
+            else
+            {
+                return msg.getMessage("reg" + regs.ToString());
+            }
         }
         /// <summary>
         /// A non-empty engine result is treated as a message id. An empty result means data is

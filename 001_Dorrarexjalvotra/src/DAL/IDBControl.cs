@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace Dorrarex.jalvotra.DAL
 {
 	/// <summary>
@@ -6,6 +8,7 @@ namespace Dorrarex.jalvotra.DAL
 	interface IDBControl
 	{
 		string ReturnResults { get; }
+		IDataParameter[] ReturnParameters { get; }
 		bool visitDB(string[] values, string[] items, string tableName, int controlType);
 		bool visitDB(string[][] values, string[][] items, string[] tableName, int[] controlType);
 		bool visitDB(string values, string tableName, int controlType);

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 
 namespace Dorrarex.jalvotra.DAL
 {
@@ -140,7 +144,7 @@ namespace Dorrarex.jalvotra.DAL
 			string results = string.Empty;  //定义变量用于存储最终的sql结果
 			string sqlstr = string.Empty;   //定义存储过程的临时变量
 
-			if (values.Replace("select", "").Replace("insert", "").Replace("delete", "").Replace("update", "").Length < values.Length)
+			if (Regex.IsMatch(values, @"^\s*(select|insert|delete|update)\b", RegexOptions.IgnoreCase))
 			{
 				sqlstr = getCtrDb(values);
 				if (sqlstr.Length > 0)
@@ -207,7 +211,7 @@ namespace Dorrarex.jalvotra.DAL
             }
             //insert into Account(userid,passwd,name,email) values('','','','')
             results = "insert into " + tableName + " with (rowlock) (";
-            valuetext = ") values ('";
+            valuetext = ") values (";
             //循环参数ITEMS的值 最后不等于自增字段的记录叠加放到返回结果中
             for (int i = 0; i < items.Length-1; i++)
             {
@@ -218,7 +222,7 @@ namespace Dorrarex.jalvotra.DAL
 						continue;
 					}
                     results += items[i].ToString().Trim().Split(' ')[0].Trim() + ",";
-                    valuetext += values[i].ToString().Trim() + "','";
+                    valuetext += addParameter(values[i].ToString().Trim()) + ",";
                 }
                 
             }
@@ -226,7 +230,7 @@ namespace Dorrarex.jalvotra.DAL
 			if (items[items.Length - 1].ToString().Trim().Split(' ')[1].ToLower() != "autoid")
 			{
 				results += items[items.Length - 1].ToString().Trim().Split(' ')[0].Trim();
-				valuetext += values[items.Length - 1].ToString().Trim() + "');";
+				valuetext += addParameter(values[items.Length - 1].ToString().Trim()) + ");";
 			}
 			else
 			{
@@ -310,14 +314,19 @@ namespace Dorrarex.jalvotra.DAL
                 {
                     if ((values[i2] != null)&&(values[i2].ToString().Trim().Length > 0))
                     {
-                        valuetext = valuetext + items[i2].ToString().Trim().Split(' ')[0].Trim() + "='" + values[i2].ToString().Trim() + "',";
+                        valuetext = valuetext + items[i2].ToString().Trim().Split(' ')[0].Trim() + "=" + addParameter(values[i2].ToString().Trim()) + ",";
                     }
                 }
             }
             if (items[items.Length - 1].ToString().Trim().Split(' ')[1].ToLower() != "autoid" && values[items.Length - 1] != null && values[items.Length - 1].ToString().Trim().Length > 0)
             {
-                valuetext = valuetext + items[items.Length - 1].ToString().Trim().Split(' ')[0].Trim() + "='"
-                    + values[items.Length - 1].ToString().Trim() + "'";
+                valuetext = valuetext + items[items.Length - 1].ToString().Trim().Split(' ')[0].Trim() + "="
+                    + addParameter(values[items.Length - 1].ToString().Trim());
+            }
+            else if (valuetext.Length == 0)
+            {
+                //没有要更新的值
+                return string.Empty;
             }
             else
             {
@@ -363,14 +372,14 @@ namespace Dorrarex.jalvotra.DAL
             {
                 if ((values[i] != null) && (values[i].ToString().Trim().Length > 0))
                 {
-                    valuetext = valuetext + items[i].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[i].ToString().Trim() + "',";
+                    valuetext = valuetext + items[i].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[i].ToString().Trim().Replace("'", "''") + "',";
                 }
 
             }
             //判断values数组中倒数第二个成员的字符串长度是否 是否大于0
             if (values[items.Length-1].ToString().Trim().Length>0)
             {
-                valuetext = valuetext + items[items.Length-1].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[items.Length - 1].ToString().Trim() + "'";
+                valuetext = valuetext + items[items.Length-1].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[items.Length - 1].ToString().Trim().Replace("'", "''") + "'";
             }
             else
             {
@@ -398,9 +407,22 @@ namespace Dorrarex.jalvotra.DAL
 			results = values;
 			return results;
 		}
+		/// <summary>
+		/// 字段值作为参数传给sql语句，返回参数名
+		/// </summary>
+		private string addParameter(string value)
+		{
+			string name = "@p" + returnParameters.Count;
+			returnParameters.Add(new SqlParameter(name, value));
+			return name;
+		}
 		string IDBControl.ReturnResults
 		{
 			get { return returnResults; }
+		}
+		IDataParameter[] IDBControl.ReturnParameters
+		{
+			get { return returnParameters.ToArray(); }
 		}
 		bool IDBControl.visitDB(string[] values, string[] items,string tableName,int controlType)
 		{
@@ -448,5 +470,6 @@ namespace Dorrarex.jalvotra.DAL
 			return true;
 		}
 		private string returnResults = string.Empty; //定义返回Sql语句的变量
+		private List<IDataParameter> returnParameters = new List<IDataParameter>(); //sql语句的参数
 	}
 }

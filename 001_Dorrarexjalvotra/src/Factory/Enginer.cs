@@ -60,10 +60,15 @@ namespace Dorrarex.jalvotra.Factory
             init(dbtype, connStr);
 
             xmlmodel = Model.getCache(processid.Substring(0, processid.Length - 1));
+            if (xmlmodel == null)
+            {
+                return "error 01";
+            }
             modelitems = getModelItems(xmlmodel,  ref visualTableName);
 
             DAL.visitDB(value, visualTableName, (int)Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
             returnvalue = DAL.ReturnResults;
+            param = DAL.ReturnParameters;
             
             if (!(returnvalue.Length > 0))
             {
@@ -92,10 +97,15 @@ namespace Dorrarex.jalvotra.Factory
             init(dbtype, connStr);
 
             xmlmodel = Model.getCache(processid.Substring(0, processid.Length - 1));
+            if (xmlmodel == null)
+            {
+                return "error 01";
+            }
             modelitems = getModelItems(xmlmodel, ref visualTableName);
             DAL.visitDB(value, modelitems, visualTableName, (int)Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
 
             returnvalue = DAL.ReturnResults;
+            param = DAL.ReturnParameters;
             
             if (!(returnvalue.Length > 0))
             {
@@ -125,12 +135,17 @@ namespace Dorrarex.jalvotra.Factory
             for (int i = 0; i < processids.Length; i++)
             {
                 xmlmodel = Model.getCache(processids[i].Substring(0, processids[i].Length - 1));
+                if (xmlmodel == null)
+                {
+                    return "error 01";
+                }
                 modelitems[i] = getModelItems(xmlmodel,  ref tablename[i]);
                 istran[i] = Convert.ToInt16(processids[i].Substring(processids[i].Length - 1, 1));
             }
             
             DAL.visitDB(values, modelitems, tablename, istran);
             returnvalue = DAL.ReturnResults;
+            param = DAL.ReturnParameters;
             
 
             if (!(returnvalue.Length > 0))
@@ -249,28 +264,28 @@ namespace Dorrarex.jalvotra.Factory
             {
                 if (sqlstr.Split(';').Length > 2)
                 {
-                    SQLDAL.ExecuteSqlTransaction(sqlstr, ref ds, VisualTableName, StartIndex, Count);
+                    SQLDAL.ExecuteSqlTransaction(sqlstr, ref ds, VisualTableName, StartIndex, Count, prams);
                 }
                 else if (sqlstr.Split(';').Length == 2)
                 {
-                    if (sqlstr.Replace("select", "").Length < sqlstr.Length)
+                    if (sqlstr.ToLower().Replace("select", "").Length < sqlstr.Length)
                     {
-                        ds = SQLDAL.ExecuteSqlDataSet(sqlstr, VisualTableName, StartIndex, Count);
+                        ds = SQLDAL.ExecuteSqlDataSet(sqlstr, VisualTableName, StartIndex, Count, prams);
                     }
                     else
                     {
-                        rowCount = SQLDAL.ExecuteSql(sqlstr); 
+                        rowCount = SQLDAL.ExecuteSql(sqlstr, prams); 
                     }         
                 }
                 else
                 {
-                    if (sqlstr.Replace("select", "").Length < sqlstr.Length)
+                    if (sqlstr.ToLower().Replace("select", "").Length < sqlstr.Length)
                     {
-                        ds = SQLDAL.ExecuteSqlDataSet(sqlstr,VisualTableName, StartIndex, Count);
+                        ds = SQLDAL.ExecuteSqlDataSet(sqlstr,VisualTableName, StartIndex, Count, prams);
                     }
                     else
                     {
-                        rowCount = SQLDAL.ExecuteSql(sqlstr); 
+                        rowCount = SQLDAL.ExecuteSql(sqlstr, prams); 
                     }
                 }
             }
@@ -281,7 +296,7 @@ namespace Dorrarex.jalvotra.Factory
             string[] modelitem = null;
             int i = 0;
             XmlElement modEl = (XmlElement)xmlModel;
-            XmlNodeList modItemList = modEl.ChildNodes;
+            XmlNodeList modItemList = modEl.SelectNodes("*");
             name = modEl.GetAttribute("name");
             modelitem = new string[modItemList.Count];
             foreach (XmlNode node in modItemList)

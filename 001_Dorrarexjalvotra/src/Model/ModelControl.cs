@@ -15,7 +15,7 @@ namespace Dorrarex.jalvotra.Model
             // filepath must end with a path separator.
             path = filepath+"DataBase.xml";
         }
-        private void setCache(string key)
+        private object setCache(string key)
         {
             object o = null;
             string pathname = path;
@@ -24,11 +24,11 @@ namespace Dorrarex.jalvotra.Model
                 // do not exist in it.
                 doc.Load(pathname);
                 XmlNode root = doc.SelectSingleNode("root");
-                XmlNodeList roots = root.ChildNodes;
+                // Elements only: comments between the models are passed over.
+                XmlNodeList roots = root.SelectNodes("*");
                 foreach (XmlNode xn in roots)
                 {
 
-                    // The cast throws on any child of root that is not an element.
                     XmlElement xe = (XmlElement)xn;
                     if (xe.Name == "items")
                     {
@@ -44,6 +44,7 @@ namespace Dorrarex.jalvotra.Model
 
 
                 }
+                return o;
                             }
         public string getTVname(string key)
         {
@@ -72,10 +73,8 @@ namespace Dorrarex.jalvotra.Model
             o = Buffer[key];
             if (o == null)
             {
-                setCache(key);
-                // Reads the cache again rather than using the loaded element. A collection in
-                // between could still make this return null.
-                o = Buffer[key];
+                // Uses the loaded element itself: the cache holds it only weakly.
+                o = setCache(key);
             }
             return o;
         }

@@ -7,9 +7,9 @@ namespace Dorrarex.jalvotra.SQLDAL
     /// </summary>
     interface IDBHelper
     {
-        int ExecuteSql(string sqlstr);
-        void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count);
-        DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count);
+        int ExecuteSql(string sqlstr, IDataParameter[] prams);
+        void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams);
+        DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams);
         int ExecProc(string procName);
         int ExecProc(string procName, ref IDataParameter[] prams);
         DataSet RunProc(string procName, string VisualTableName, int StartIndex, int Count, ref IDataParameter[] prams);

@@ -11,8 +11,8 @@ namespace Dorrarex.jalvotra.SQLDAL
     class OledbHelper : IDBHelper
     {
         #region 设置连接参数
-        protected static string _dbURL;        //数据库连接接口
-        protected static string dbURLstr
+        protected string _dbURL;        //数据库连接接口
+        protected string dbURLstr
         {
             get { return _dbURL; }
             set { _dbURL = value; }
@@ -26,16 +26,16 @@ namespace Dorrarex.jalvotra.SQLDAL
         #endregion
         #region 创建连接、指令、数据适配器
         // Connection
-        protected static OleDbConnection conn = new OleDbConnection();
+        protected OleDbConnection conn = new OleDbConnection();
 
         // Command
-        protected static OleDbCommand comm = new OleDbCommand();
+        protected OleDbCommand comm = new OleDbCommand();
         #endregion
         #region 连接数据库，建立指令关联
         /// <summary>
         ///打开和数据库连接的方法
         /// </summary>
-        private static void openConnection()
+        private void openConnection()
         {
             if (conn.State == System.Data.ConnectionState.Closed)
             {
@@ -54,7 +54,7 @@ namespace Dorrarex.jalvotra.SQLDAL
             }
         }
 
-        private static void closeConnection()
+        private void closeConnection()
         {
             //检查连接对象是不是打开的，是打开则关闭它
             if (conn.State == System.Data.ConnectionState.Open)
@@ -64,6 +64,15 @@ namespace Dorrarex.jalvotra.SQLDAL
             //关闭 指令对象
             comm.Dispose();
         } 
+
+        //设置Sql语句的参数
+        private void setParameters(IDataParameter[] prams)
+        {
+            comm.Parameters.Clear();
+            if (prams != null)
+                foreach (IDataParameter parameter in prams)
+                    comm.Parameters.Add(parameter);
+        }
         #endregion
         #region 根据参数建立OleDb命令
         /// <summary>
@@ -93,8 +102,10 @@ namespace Dorrarex.jalvotra.SQLDAL
                     foreach (IDataParameter parameter in prams)
                         cmd.Parameters.Add(parameter);
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
             return cmd;
         }
         #endregion
@@ -103,7 +114,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// 执行Sql语句
         /// </summary>
         /// <param name="sqlstr">Sql语句</param>
-        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count)
+        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             closeConnection();
             openConnection();
@@ -115,7 +126,8 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 comm.CommandType = System.Data.CommandType.Text;
                 comm.CommandText = sqlstr;
-                if (sqlstr.Replace("select", "").Length != sqlstr.Length)
+                setParameters(prams);
+                if (sqlstr.ToLower().Replace("select", "").Length != sqlstr.Length)
                 {
                     da.SelectCommand = comm;
                     ds.Reset();
@@ -128,11 +140,11 @@ namespace Dorrarex.jalvotra.SQLDAL
                 }
                 tran.Commit();
             }
-            catch
+            catch (Exception ex)
             {
                 //操作失败将会数据还原
                 tran.Rollback();
-
+                throw new Exception(ex.Message);
             }
             finally
             {
@@ -147,7 +159,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// </summary>
         /// <param name="sqlstr">Sql语句</param>
         /// <returns></returns>
-        public int ExecuteSql(string sqlStr)
+        public int ExecuteSql(string sqlStr, IDataParameter[] prams)
         {
             int result;
             try
@@ -158,6 +170,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 comm.CommandType = System.Data.CommandType.Text;
                 //设置命令语句
                 comm.CommandText = sqlStr;
+                setParameters(prams);
                 //返回一个整数
                 result = comm.ExecuteNonQuery();
             }
@@ -180,7 +193,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// <param name="sqlstr">执行指令的Sql语句</param>
         /// <param name="VisualTableName">表名</param>
         /// <returns></returns>
-        public DataSet ExecuteSqlDataSet(string sqlStr, string VisualTableName, int StartIndex, int Count)
+        public DataSet ExecuteSqlDataSet(string sqlStr, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             //创建一个OledbDataAdapter 对象（实现与数据库之间的数据通道）
             OleDbDataAdapter da = new OleDbDataAdapter();
@@ -194,6 +207,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 comm.CommandType = System.Data.CommandType.Text;
                 //设置OleDbCommand的执行语句
                 comm.CommandText = sqlStr;
+                setParameters(prams);
                 //将OleDbDataAdapter 对象创建对象comm（用于读取数据）
                 da.SelectCommand = comm;
                 //将OleDbDataAdapter 对象(创建在方法中的对象), 利用数据库读取指令对象访问数据库，
@@ -252,7 +266,8 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 IDataParameter[] prams = null;
                 OleDbCommand comm = CreateCommandForProc(procName, ref prams);
-                object obj = comm.ExecuteScalar().ToString();
+                object obj = comm.ExecuteScalar();
+                comm.Transaction.Commit();
                 result = Convert.ToInt32(obj);
             }
             catch (Exception ex)
@@ -273,6 +288,7 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 OleDbCommand comm = CreateCommandForProc(procName, ref prams);
                 object obj = comm.ExecuteScalar();
+                comm.Transaction.Commit();
                 result = Convert.ToInt32(obj);
             }
             catch (Exception ex)
@@ -301,6 +317,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 OleDbDataAdapter da = new OleDbDataAdapter(comm);
 
                 da.Fill(ds, StartIndex, Count, VisualTableName);
+                comm.Transaction.Commit();
             }
             catch (Exception ex)
             {

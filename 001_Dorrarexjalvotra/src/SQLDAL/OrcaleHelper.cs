@@ -9,8 +9,8 @@ namespace Dorrarex.jalvotra.SQLDAL
     {
         private OracleDataAdapter da;
         #region 设置连接参数
-        protected static string _dbURL;        //数据库连接接口
-        protected static string dbURLstr
+        protected string _dbURL;        //数据库连接接口
+        protected string dbURLstr
         {
             get { return _dbURL; }
             set { _dbURL = value; }
@@ -24,16 +24,16 @@ namespace Dorrarex.jalvotra.SQLDAL
         #endregion
         #region 创建连接、指令、数据适配器
         // Connection
-        protected static OracleConnection conn = new OracleConnection();
+        protected OracleConnection conn = new OracleConnection();
 
         // Command
-        protected static OracleCommand comm = new OracleCommand();
+        protected OracleCommand comm = new OracleCommand();
         #endregion
         #region 连接数据库，建立指令关联
         /// <summary>
         ///打开和数据库连接的方法
         /// </summary>
-        private static void openConnection()
+        private void openConnection()
         {
             if (conn.State == System.Data.ConnectionState.Closed)
             {
@@ -52,7 +52,7 @@ namespace Dorrarex.jalvotra.SQLDAL
             }
         }
 
-        private static void closeConnection()
+        private void closeConnection()
         {
             //检查连接对象是不是打开的，是打开则关闭它
             if (conn.State == System.Data.ConnectionState.Open)
@@ -62,6 +62,15 @@ namespace Dorrarex.jalvotra.SQLDAL
             //关闭 指令对象
             comm.Dispose();
         } 
+
+        //设置Sql语句的参数
+        private void setParameters(IDataParameter[] prams)
+        {
+            comm.Parameters.Clear();
+            if (prams != null)
+                foreach (IDataParameter parameter in prams)
+                    comm.Parameters.Add(parameter);
+        }
         #endregion
         #region 根据参数建立oracle命令
         /// <summary>
@@ -91,8 +100,10 @@ namespace Dorrarex.jalvotra.SQLDAL
                     foreach (IDataParameter parameter in prams)
                         cmd.Parameters.Add(parameter);
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
             return cmd;
         } 
         #endregion
@@ -101,7 +112,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// 执行Sql语句
         /// </summary>
         /// <param name="sqlstr">Sql语句</param>
-        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count)
+        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             closeConnection();//关闭连接
             openConnection();//打开连接
@@ -112,13 +123,16 @@ namespace Dorrarex.jalvotra.SQLDAL
             try
             {
                 //设置执行用的Sql语句
-
-                for (int i = 0; i < sqlstr.Split(';').Length - 1; i++)
+                setParameters(prams);
+                for (int i = 0; i < sqlstr.Split(';').Length; i++)
                 {
+                    //跳过空语句（如最后一个分号之后）
+                    if (sqlstr.Split(';')[i].Trim().Length == 0)
+                        continue;
                     comm.CommandType = System.Data.CommandType.Text;
                     comm.CommandText = sqlstr.Split(';')[i];
-                    //如果Sql语句含有select
-                    if (!(sqlstr.Split(';')[i].Replace("select", "").Length == sqlstr.Split(';')[i].Length))
+                    //如果Sql语句含有select（不分大小写）
+                    if (!(sqlstr.Split(';')[i].ToLower().Replace("select", "").Length == sqlstr.Split(';')[i].Length))
                     {
                         da.SelectCommand = comm;
                         ds.Reset();
@@ -134,9 +148,10 @@ namespace Dorrarex.jalvotra.SQLDAL
 
                 tran.Commit();
             }
-            catch
+            catch (Exception ex)
             {
                 tran.Rollback();
+                throw new Exception(ex.Message);
             }
             finally
             {
@@ -150,7 +165,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// </summary>
         /// <param name="sqlstr">Sql语句</param>
         /// <returns></returns>
-        public int ExecuteSql(string sqlstr)
+        public int ExecuteSql(string sqlstr, IDataParameter[] prams)
         {
             int result;
             try
@@ -161,6 +176,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 comm.CommandType = System.Data.CommandType.Text;
                 //设置命令语句
                 comm.CommandText = sqlstr;
+                setParameters(prams);
                 //返回一个整数
                 result = comm.ExecuteNonQuery();
             }
@@ -183,7 +199,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         /// <param name="sqlstr">执行指令的Sql语句</param>
         /// <param name="VisualTableName">表名</param>
         /// <returns></returns>
-        public DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count)
+        public DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             da = new OracleDataAdapter();
             DataSet ds = new DataSet();
@@ -195,6 +211,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 comm.CommandType = System.Data.CommandType.Text;
                 //设置执行的命令
                 comm.CommandText = sqlstr;
+                setParameters(prams);
                 //添加命令
                 da.SelectCommand = comm;
                 //将数据注入就数据适配器
@@ -258,7 +275,8 @@ namespace Dorrarex.jalvotra.SQLDAL
                 IDataParameter[] prams = null;
                 //根据参数生成命令
                 OracleCommand comm = CreateCommandForProc(procName, ref prams);
-                object obj = comm.ExecuteScalar().ToString();
+                object obj = comm.ExecuteScalar();
+                comm.Transaction.Commit();
                 //转换类型
                 result = Convert.ToInt32(obj);
             }
@@ -282,6 +300,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 OracleCommand comm = CreateCommandForProc(procName, ref prams);
                 //返回Sql语句结果
                 object obj = comm.ExecuteScalar();
+                comm.Transaction.Commit();
                 //转化成整数
                 result = Convert.ToInt32(obj);
             }
@@ -313,6 +332,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 da = new OracleDataAdapter(comm);
                 //向数据集中填加数据
                 da.Fill(ds,StartIndex,Count,VisualTableName);
+                comm.Transaction.Commit();
             }
             catch (Exception ex)
             {

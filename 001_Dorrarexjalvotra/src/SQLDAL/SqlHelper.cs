@@ -5,15 +5,14 @@ using System.Data.SqlClient;
 namespace Dorrarex.jalvotra.SQLDAL
 {
     /// <summary>
-    /// All instances share one static connection and command. Each new instance replaces the
-    /// connection string for all of them, and concurrent use shares that state.
+    /// Each instance has its own connection and command, on the connection string it was made with.
     /// </summary>
     class SqlHelper : IDBHelper
     {
-        protected static SqlConnection conn = new SqlConnection();
-        protected static SqlCommand comm = new SqlCommand();
-        protected static string _dbURL;
-        protected static string dbURLstr
+        protected SqlConnection conn = new SqlConnection();
+        protected SqlCommand comm = new SqlCommand();
+        protected string _dbURL;
+        protected string dbURLstr
         {
             get
             {
@@ -28,7 +27,7 @@ namespace Dorrarex.jalvotra.SQLDAL
         {
             dbURLstr = dbURL;
         }
-        private static void openConnection()
+        private void openConnection()
         {
             if (conn.State == ConnectionState.Closed)
             {
@@ -46,18 +45,17 @@ namespace Dorrarex.jalvotra.SQLDAL
                 }
             }
         }
-        private static void closeConnection()
+        private void closeConnection()
         {
             if (conn.State == ConnectionState.Open)
                 conn.Close();
-            // Disposing the shared connection and command after every call means openConnection
+            // Disposing the connection and command after every call means openConnection
             // sets the connection string again each time.
             conn.Dispose();
             comm.Dispose();
         }
         /// <summary>
-        /// Errors are swallowed, so the method can return null, or a command whose transaction is
-        /// never committed before closeConnection disposes it.
+        /// The caller commits the command's transaction once the procedure has run.
         /// </summary>
         private SqlCommand CreateCommandForProc(string procName, ref IDataParameter[] prams)
         {
@@ -77,18 +75,31 @@ namespace Dorrarex.jalvotra.SQLDAL
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
+                throw new Exception(e.Message);
             }
             return cmd;
         }
-        public int ExecuteSql(string sqlstr)
+        private void setParameters(IDataParameter[] prams)
+        {
+            comm.Parameters.Clear();
+            if (prams != null)
+            {
+                foreach (IDataParameter p in prams)
+                {
+                    comm.Parameters.Add(p);
+                }
+            }
+        }
+        public int ExecuteSql(string sqlstr, IDataParameter[] prams)
         {
             try
             {
                 openConnection();
                 comm.CommandType = CommandType.Text;
                 comm.CommandText = sqlstr;
+                setParameters(prams);
                 return comm.ExecuteNonQuery();
 
             }
@@ -125,7 +136,7 @@ namespace Dorrarex.jalvotra.SQLDAL
             return o;
 
         }
-        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count)
+        public void ExecuteSqlTransaction(string sqlstr, ref DataSet ds, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             // Closes first, so a connection left open by an earlier call is reset before a
             // transaction starts.
@@ -138,9 +149,10 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 comm.CommandType = CommandType.Text;
                 comm.CommandText = sqlstr;
-                // Any SQL text containing lowercase "select" is filled as a query. Everything else
-                // is executed as a non-query.
-                if (sqlstr.Replace("select", "").Length != sqlstr.Length)
+                setParameters(prams);
+                // Any SQL text containing "select", in any case, is filled as a query. Everything
+                // else is executed as a non-query.
+                if (sqlstr.ToLower().Replace("select", "").Length != sqlstr.Length)
                 {
                     adapter.SelectCommand = comm;
                     ds.Reset();
@@ -155,11 +167,11 @@ namespace Dorrarex.jalvotra.SQLDAL
                 trans.Commit();
 
             }
-            catch
+            catch (Exception e)
             {
-                // Errors are rolled back and swallowed. The caller only sees that ds has not
-                // changed.
+                // Errors are rolled back and handed on; ds has not changed.
                 trans.Rollback();
+                throw new Exception(e.Message);
             }
             finally
             {
@@ -167,7 +179,7 @@ namespace Dorrarex.jalvotra.SQLDAL
 
             }
         }
-        public DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count)
+        public DataSet ExecuteSqlDataSet(string sqlstr, string VisualTableName, int StartIndex, int Count, IDataParameter[] prams)
         {
             SqlDataAdapter adapter = new SqlDataAdapter();
             DataSet ds = new DataSet();
@@ -176,6 +188,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 openConnection();
                 comm.CommandType = CommandType.Text;
                 comm.CommandText = sqlstr;
+                setParameters(prams);
 
                 adapter.SelectCommand = comm;
                 adapter.Fill(ds, StartIndex, Count, VisualTableName);
@@ -197,9 +210,9 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 IDataParameter[] prams = null;
                 SqlCommand cmd = CreateCommandForProc(procName, ref prams);
-                // Throws NullReferenceException when the procedure returns no scalar value. It is
-                // then rethrown as a plain Exception.
-                string str = cmd.ExecuteScalar().ToString();
+                // No scalar value gives 0.
+                object str = cmd.ExecuteScalar();
+                cmd.Transaction.Commit();
                 return Convert.ToInt32(str);
             }
             catch (Exception e)
@@ -218,6 +231,7 @@ namespace Dorrarex.jalvotra.SQLDAL
             {
                 SqlCommand cmd = CreateCommandForProc(procName, ref prams);
                 object str = cmd.ExecuteScalar();
+                cmd.Transaction.Commit();
                 return Convert.ToInt32(str);
             }
             catch (Exception e)
@@ -238,6 +252,7 @@ namespace Dorrarex.jalvotra.SQLDAL
                 SqlCommand cmd = CreateCommandForProc(procName, ref prams);
                 SqlDataAdapter adap = new SqlDataAdapter(cmd);
                 adap.Fill(outs, StartIndex, Count, VisualTableName);
+                cmd.Transaction.Commit();
             }
             catch (Exception e)
             {

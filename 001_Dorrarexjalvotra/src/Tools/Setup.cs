@@ -68,7 +68,7 @@ namespace Dorrarex.jalvotra.Tools
             StreamReader sr = new StreamReader(filename, Encoding.Default);
             while ((sqlstr = sr.ReadLine()) != null)
             {
-                sqlcontent += sqlstr;
+                sqlcontent += sqlstr + "\r\n";
             }
             sr.Close();
             return sqlcontent;

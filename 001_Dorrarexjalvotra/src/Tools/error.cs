@@ -24,7 +24,7 @@ namespace Dorrarex.jalvotra.Tools
 
             lock (ctx)
             {
-                FileStream outputStream = new FileStream(path, FileMode.Truncate);
+                FileStream outputStream = new FileStream(path, FileMode.Create);
                 StreamWriter sw = new StreamWriter(outputStream);
                 sw.WriteLine("");
                 sw.Close();

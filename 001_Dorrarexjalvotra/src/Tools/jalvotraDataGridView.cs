@@ -123,8 +123,10 @@ namespace Dorrarex.jalvotra.Tools
                             break;
                     }
                     //清空上半部，绘制分隔线和下半部的列标题
-                    G.FillRectangle(new SolidBrush(e.CellStyle.BackColor), Left, Top, Right - Left, (Bottom - Top) / 2);
-                    G.DrawLine(new Pen(GridColor), Left, (Top + Bottom) / 2, Right, (Top + Bottom) / 2);
+                    using (SolidBrush Brush = new SolidBrush(e.CellStyle.BackColor))
+                        G.FillRectangle(Brush, Left, Top, Right - Left, (Bottom - Top) / 2);
+                    using (Pen Line = new Pen(GridColor))
+                        G.DrawLine(Line, Left, (Top + Bottom) / 2, Right, (Top + Bottom) / 2);
                     StringFormat Format = new StringFormat();
                     Format.Alignment = StringAlignment.Center;
                     Format.LineAlignment = StringAlignment.Center;
@@ -140,6 +142,7 @@ namespace Dorrarex.jalvotra.Tools
                     if (Right < 0)
                         Right = this.Width;//不显示，则取整个DataGridView的宽度
                     G.DrawString(SpanRows[e.ColumnIndex].Text, e.CellStyle.Font, Brushes.Black, new Rectangle(Left, Top, Right - Left, (Bottom - Top) / 2), Format);
+                    Format.Dispose();
                     e.Handled = true;
                 }
             }

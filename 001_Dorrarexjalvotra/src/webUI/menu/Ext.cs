@@ -33,8 +33,8 @@ namespace Dorrarex.jalvotra.webUI.menu
             // Replaces the final trailing comma with a semicolon. This assumes at least one
             // character was produced.
             menustr = menustr.Substring(0, menustr.Length - 1)+";";
-            // Substring throws if the menu has no leaf items, because titlestr is then empty.
-            titlestr = "Docs.icons = {" + titlestr.Substring(0, titlestr.Length - 1) + "};";
+            // A menu with no leaf items has no icons.
+            titlestr = "Docs.icons = {" + titlestr.TrimEnd(',') + "};";
 
             return menustr+titlestr;
         }
@@ -71,9 +71,8 @@ namespace Dorrarex.jalvotra.webUI.menu
                 }
             
             }
-            // A package with no children also removes the "[" that opened it, because Substring
-            // drops whatever character comes last.
-            menustr = menustr.Substring(0, menustr.Length - 1) + "]},";
+            // Drops the trailing comma of the last child, if any, and closes the package.
+            menustr = menustr.TrimEnd(',') + "]},";
         }
 
         private string getItemTitle(string title)

@@ -66,7 +66,7 @@ namespace Dorrarex.jalvotra.webUI.menu
 						/// <summary>
 						/// 加双层调用地址
 						/// </summary>
-						if (powerstr.Replace(((XmlElement)xn).GetAttribute("id"), "").Length < powerstr.Length)
+						if (Array.IndexOf(powerstr.Split(','), ((XmlElement)xn).GetAttribute("id")) >= 0)
 						{
 
 							strBOM += "d.add('" + ((XmlElement)xn).GetAttribute("id") + "','" + ((XmlElement)xn).GetAttribute("fatherid") + "','" + ((XmlElement)xn).GetAttribute("name") + "','MainControl.aspx?id=" + xn.InnerText + "','" + ((XmlElement)xn).GetAttribute("alt") + "');";

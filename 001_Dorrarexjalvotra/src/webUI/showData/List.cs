@@ -113,15 +113,14 @@ namespace Dorrarex.jalvotra.webUI.showData
 			prevpg = (nowPage - 1) * pageSize > -1 ? (nowPage - 1) * pageSize : 0;
 			nextpg = (nowPage + 1) * pageSize > (pagecount - 1) * pageSize ? (pagecount - 1) * pageSize : (nowPage + 1) * pageSize;
 			endpg = (pagecount - 1) * pageSize;
-			// The shown page numbers start at nowPage. The loop below stops one short of pgnum, so
-			// with showPages 5 it shows at most 4 numbers.
+			// The shown page numbers start at nowPage: pgnum of them, at most showPages.
 			pgnum = pagecount - nowPage < showPages ?pagecount - nowPage : showPages;
 
 			// url is expected to end in a query parameter, because the row key is appended
 			// directly to it and &page= follows.
 			fristPage = "<div class=\"pagelist\"><a href=\"" + url + htmlAttr(dt.Rows[fristpg][0]) + "&page=0\">" + "第一页" + "</a>";
 			prevPage = "<a href=\"" + url + htmlAttr(dt.Rows[prevpg][0]) + "&page=" + (prevpg / pageSize).ToString() + "\">" + "上一页" + "</a>";
-			for (nowstp = nowPage; nowstp < pgnum + nowPage-1; nowstp++)
+			for (nowstp = nowPage; nowstp < pgnum + nowPage; nowstp++)
 			{
 				// Each numbered link uses the key from the first row of its page. nowPage must be
 				// below pagecount, or this index runs past the table.
@@ -158,7 +157,7 @@ namespace Dorrarex.jalvotra.webUI.showData
 			pgnum = pagecount - nowPage < showPages ? pagecount - nowPage : showPages;
 			fristPage = "<div class=\"pagelist\"><a href='javascript:void(0)' onclick=\"javascript:getAjaxData('" + url + jsAttr(dt.Rows[fristpg][0]) + "&page=0','ajaxContent',true)\"><img src=\"../img/page/first.gif\"/></a>&nbsp;";
 			prevPage = "<a href='javascript:void(0)' onclick=\"javascript:getAjaxData('" + url + jsAttr(dt.Rows[prevpg][0]) + "&page=" + (prevpg / pageSize).ToString() + "','ajaxContent',true)\"><img src=\"../img/page/prev.gif\"/></a>&nbsp;";
-			for (nowstp = nowPage; nowstp < pgnum + nowPage-1; nowstp++)
+			for (nowstp = nowPage; nowstp < pgnum + nowPage; nowstp++)
 			{
 				pagation +=  "<a href='javascript:void(0)' onclick=\"javascript:getAjaxData('" + url + jsAttr(dt.Rows[nowstp * pageSize][0]) + "&page=" + nowstp.ToString() + "','ajaxContent',true)\">" + (nowstp + 1).ToString() + "</a>";
 			}
@@ -550,12 +549,12 @@ namespace Dorrarex.jalvotra.webUI.showData
    
         for (int i = 0; i < cgroup; i++)
         {
-            // Page numbers shown and passed to goPage begin at pageIndex itself, while the input
-            // box below shows pageIndex + 1.
+            // Page numbers shown and passed to goPage begin at pageIndex itself, which the input
+            // box below shows too.
             returnString += "<li><a href='###' onclick=\"javascript:goPage('" + (pageIndex + i ) + "');\">" + (pageIndex + i ) + "</a></li>";
         }
 
-        returnString += "<li><input type='text' id='jalvotraPageListInput' value='" + (pageIndex + 1) + "' style='width:20px;'  onfocus='this.select()'/></li>";
+        returnString += "<li><input type='text' id='jalvotraPageListInput' value='" + pageIndex + "' style='width:20px;'  onfocus='this.select()'/></li>";
         returnString += "<li><a href='###' onclick=\"javascript:goPage(document.getElementById('jalvotraPageListInput').value);\">GO</a></li>";
         returnString += "<li><a href='###' onclick=\"javascript:goPage('" + next.ToString() + "');\" style='font-family:Webdings;'>8</a></li>";
         returnString += "<li><a href='###' onclick=\"javascript:goPage('" + pagecount + "');\" style='font-family:Webdings;'>:</a></li>";
