@@ -62,7 +62,7 @@ public partial class Form1
 	/// enclosing function's environment (null at module level: names come from the module), dict the
 	/// namespace to fill (null: a new one).
 	/// </summary>
-	private static Dict h(FunctionEnvironment8Dictionary parent, Dict dict)
+	private static Dict IronPythonDemoBody(FunctionEnvironment8Dictionary parent, Dict dict)
 	{
 		ICallerContext context = (ICallerContext)parent ?? myModule__py;
 		dict = dict ?? new Dict();

@@ -83,7 +83,7 @@ public partial class Form1 : CompiledModule
 		Ops.ImportStar(myModule__py, "System.Drawing");
 		Ops.ImportStar(myModule__py, "clr");
 		CSharpControls = Ops.Import(myModule__py, "CSharpControls");
-		IronPythonDemo = Ops.MakeClass(myModule__py, (string)__name__, "IronPythonDemo", Ops.MakeTuple(new object[0]), h(null, null));
+		IronPythonDemo = Ops.MakeClass(myModule__py, (string)__name__, "IronPythonDemo", Ops.MakeTuple(new object[0]), IronPythonDemoBody(null, null));
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public partial class Program
 	/// enclosing function's environment (null at module level: names come from the module), dict the
 	/// namespace to fill (null: a new one).
 	/// </summary>
-	private static Dict m(FunctionEnvironment4Dictionary parent, Dict dict)
+	private static Dict IronPythonDemo0Body(FunctionEnvironment4Dictionary parent, Dict dict)
 	{
 		ICallerContext context = (ICallerContext)parent ?? myModule__py;
 		dict = dict ?? new Dict();

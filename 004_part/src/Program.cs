@@ -40,7 +40,7 @@ public partial class Program : CompiledModule
 		Ops.ImportStar(myModule__py, "System");
 		Ops.ImportStar(myModule__py, "System.Windows.Forms");
 		Ops.ImportStar(myModule__py, "Form1");
-		IronPythonDemo0 = Ops.MakeClass(myModule__py, (string)__name__, "IronPythonDemo0", Ops.MakeTuple(new object[0]), m(null, null));
+		IronPythonDemo0 = Ops.MakeClass(myModule__py, (string)__name__, "IronPythonDemo0", Ops.MakeTuple(new object[0]), IronPythonDemo0Body(null, null));
 		// The entry point runs only when the module is named "Program". Main initializes it under
 		// that name, so running the executable starts the UI, but importing it under another name
 		// does not.
