@@ -32,17 +32,15 @@ namespace Dorrarex.jalvotra.BLL
         /// <returns></returns>
         public string getMessage(string key)
         {
-            string filename = path;
             XmlDocument doc = new XmlDocument();
             // The file is loaded and parsed on every call, even when the key is already cached, so
             // a missing or broken file throws each time.
-            doc.Load(filename);
+            doc.Load(path);
             XmlNode root = doc.SelectSingleNode("root");
             XmlNodeList roots = root.ChildNodes;
-            object o = null;
             // The cache is looked up with the trimmed key, but the XML match and setMessage below
             // use the untrimmed key.
-            o = Buffer[key.Trim()];
+            object o = Buffer[key.Trim()];
             if (o == null)
             {
                 foreach (XmlNode xn in roots)
@@ -53,8 +51,8 @@ namespace Dorrarex.jalvotra.BLL
                 XmlElement xe = (XmlElement)xn;
                 if (xe.GetAttribute("id") == key)
                 {
-                    setMessage(key, xe.InnerText.ToString().Trim());
-                    return xe.InnerText.ToString().Trim();
+                    setMessage(key, xe.InnerText.Trim());
+                    return xe.InnerText.Trim();
                 }
             }
             // An unknown id falls back to the key itself, so a caller always gets a string back.
@@ -69,8 +67,7 @@ namespace Dorrarex.jalvotra.BLL
         /// </summary>
         private void setMessage(string key, string value)
         {
-            object o = null;
-            o = Buffer[key];
+            object o = Buffer[key];
             if (o == null)
             {
                 Buffer[key] = value;

@@ -223,7 +223,6 @@ namespace Dorrarex.jalvotra.BLL
             }
             else
             {
-                ds = new DataSet();
                 ds = eng.Ds;
                 if (eng.Ds != null && eng.Ds.Tables.Count > 0)
                 {

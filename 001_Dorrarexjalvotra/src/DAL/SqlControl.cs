@@ -72,7 +72,6 @@ namespace Dorrarex.jalvotra.DAL
 					return false;
 					
 			}
-			returnResults = string.Empty;
 			returnResults = results;
 			return true;
 		}
@@ -135,7 +134,6 @@ namespace Dorrarex.jalvotra.DAL
 					
 				}
 			}
-			returnResults = string.Empty;
 			returnResults = results;
 			return true;
 		}
@@ -190,7 +188,6 @@ namespace Dorrarex.jalvotra.DAL
 					return false;
 				}
 				
-				returnResults = string.Empty;
 				returnResults = results;
 				return true;
 			}
@@ -215,22 +212,22 @@ namespace Dorrarex.jalvotra.DAL
             //循环参数ITEMS的值 最后不等于自增字段的记录叠加放到返回结果中
             for (int i = 0; i < items.Length-1; i++)
             {
-                if ((values[i] != null) && (values[i].ToString().Trim().Length > 0))
+                if ((values[i] != null) && (values[i].Trim().Length > 0))
                 {
-					if (items[i].ToString().Trim().Split(' ')[1].ToLower() == "autoid")
+					if (items[i].Trim().Split(' ')[1].ToLower() == "autoid")
 					{
 						continue;
 					}
-                    results += items[i].ToString().Trim().Split(' ')[0].Trim() + ",";
-                    valuetext += addParameter(values[i].ToString().Trim()) + ",";
+                    results += items[i].Trim().Split(' ')[0].Trim() + ",";
+                    valuetext += addParameter(values[i].Trim()) + ",";
                 }
                 
             }
             //判断最后一个自增量的值是否为空字符串 是则不叠加到返回值上
-			if (items[items.Length - 1].ToString().Trim().Split(' ')[1].ToLower() != "autoid")
+			if (items[items.Length - 1].Trim().Split(' ')[1].ToLower() != "autoid")
 			{
-				results += items[items.Length - 1].ToString().Trim().Split(' ')[0].Trim();
-				valuetext += addParameter(values[items.Length - 1].ToString().Trim()) + ");";
+				results += items[items.Length - 1].Trim().Split(' ')[0].Trim();
+				valuetext += addParameter(values[items.Length - 1].Trim()) + ");";
 			}
 			else
 			{
@@ -306,22 +303,22 @@ namespace Dorrarex.jalvotra.DAL
 
             for (int i2 = 0; i2 < items.Length-1; i2++)
             {
-                if (items[i2].ToString().Trim().Split(' ')[1].ToLower() == "autoid")
+                if (items[i2].Trim().Split(' ')[1].ToLower() == "autoid")
                 {
                     continue;
                 }
                 else
                 {
-                    if ((values[i2] != null)&&(values[i2].ToString().Trim().Length > 0))
+                    if ((values[i2] != null)&&(values[i2].Trim().Length > 0))
                     {
-                        valuetext = valuetext + items[i2].ToString().Trim().Split(' ')[0].Trim() + "=" + addParameter(values[i2].ToString().Trim()) + ",";
+                        valuetext = valuetext + items[i2].Trim().Split(' ')[0].Trim() + "=" + addParameter(values[i2].Trim()) + ",";
                     }
                 }
             }
-            if (items[items.Length - 1].ToString().Trim().Split(' ')[1].ToLower() != "autoid" && values[items.Length - 1] != null && values[items.Length - 1].ToString().Trim().Length > 0)
+            if (items[items.Length - 1].Trim().Split(' ')[1].ToLower() != "autoid" && values[items.Length - 1] != null && values[items.Length - 1].Trim().Length > 0)
             {
-                valuetext = valuetext + items[items.Length - 1].ToString().Trim().Split(' ')[0].Trim() + "="
-                    + addParameter(values[items.Length - 1].ToString().Trim());
+                valuetext = valuetext + items[items.Length - 1].Trim().Split(' ')[0].Trim() + "="
+                    + addParameter(values[items.Length - 1].Trim());
             }
             else if (valuetext.Length == 0)
             {
@@ -370,16 +367,16 @@ namespace Dorrarex.jalvotra.DAL
             results = "select ";
             for (int i = 0; i < items.Length-1; i++)
             {
-                if ((values[i] != null) && (values[i].ToString().Trim().Length > 0))
+                if ((values[i] != null) && (values[i].Trim().Length > 0))
                 {
-                    valuetext = valuetext + items[i].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[i].ToString().Trim().Replace("'", "''") + "',";
+                    valuetext = valuetext + items[i].Trim().Split(' ')[0].Trim() + " as '" + values[i].Trim().Replace("'", "''") + "',";
                 }
 
             }
             //判断values数组中倒数第二个成员的字符串长度是否 是否大于0
-            if (values[items.Length-1].ToString().Trim().Length>0)
+            if (values[items.Length-1].Trim().Length>0)
             {
-                valuetext = valuetext + items[items.Length-1].ToString().Trim().Split(' ')[0].Trim() + " as '" + values[items.Length - 1].ToString().Trim().Replace("'", "''") + "'";
+                valuetext = valuetext + items[items.Length-1].Trim().Split(' ')[0].Trim() + " as '" + values[items.Length - 1].Trim().Replace("'", "''") + "'";
             }
             else
             {
@@ -402,10 +399,8 @@ namespace Dorrarex.jalvotra.DAL
 		}
 		private string getCtrDb(string values)
 		{
-			string results = string.Empty;
 			//获取created database语句 操作创建数据库专用（指带用户管理界面中的部分功能和 基础数据管理的部分功能）
-			results = values;
-			return results;
+			return values;
 		}
 		/// <summary>
 		/// 字段值作为参数传给sql语句，返回参数名
@@ -426,48 +421,18 @@ namespace Dorrarex.jalvotra.DAL
 		}
 		bool IDBControl.visitDB(string[] values, string[] items,string tableName,int controlType)
 		{
-			string results = string.Empty;
 			//获取sql语句
-			if (getSQL(tableName,controlType,values,items))
-			{
-				results = returnResults;
-				
-			}
-			else
-			{
-				return false;
-			}
-			return true;
+			return getSQL(tableName,controlType,values,items);
 		}
 		bool IDBControl.visitDB(string[][] values, string[][] items, string[] tableName,int[] controlType)
 		{
-			string results = string.Empty;
 			//获取sql语句
-			if (getSQL(tableName,controlType,values,items))
-			{
-				results = returnResults;
-				
-			}
-			else
-			{
-				return false;
-			}
-			return true;
+			return getSQL(tableName,controlType,values,items);
 		}
 		bool IDBControl.visitDB(string values, string tableName, int controlType)
 		{
-			string results = string.Empty;
 			//获取sql语句
-			if (getSQL(tableName, controlType, values))
-			{
-				results = returnResults;
-
-			}
-			else
-			{
-				return false;
-			}
-			return true;
+			return getSQL(tableName, controlType, values);
 		}
 		private string returnResults = string.Empty; //定义返回Sql语句的变量
 		private List<IDataParameter> returnParameters = new List<IDataParameter>(); //sql语句的参数

@@ -66,7 +66,7 @@ namespace Dorrarex.jalvotra.Factory
             }
             modelitems = getModelItems(xmlmodel,  ref visualTableName);
 
-            DAL.visitDB(value, visualTableName, (int)Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
+            DAL.visitDB(value, visualTableName, Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
             returnvalue = DAL.ReturnResults;
             param = DAL.ReturnParameters;
             
@@ -102,7 +102,7 @@ namespace Dorrarex.jalvotra.Factory
                 return "error 01";
             }
             modelitems = getModelItems(xmlmodel, ref visualTableName);
-            DAL.visitDB(value, modelitems, visualTableName, (int)Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
+            DAL.visitDB(value, modelitems, visualTableName, Convert.ToInt16(processid.Substring(processid.Length - 1, 1)));
 
             returnvalue = DAL.ReturnResults;
             param = DAL.ReturnParameters;
@@ -126,7 +126,7 @@ namespace Dorrarex.jalvotra.Factory
         {
             object xmlmodel = null;
             string[][] modelitems = new string[values.GetLength(0)][];
-            int[] istran = new int[values.GetLength(0)];
+            int[] controlTypes = new int[values.GetLength(0)];
             string returnvalue = string.Empty;
             string[] tablename = new string[values.GetLength(0)];
             IDataParameter[] param = null;
@@ -140,10 +140,10 @@ namespace Dorrarex.jalvotra.Factory
                     return "error 01";
                 }
                 modelitems[i] = getModelItems(xmlmodel,  ref tablename[i]);
-                istran[i] = Convert.ToInt16(processids[i].Substring(processids[i].Length - 1, 1));
+                controlTypes[i] = Convert.ToInt16(processids[i].Substring(processids[i].Length - 1, 1));
             }
             
-            DAL.visitDB(values, modelitems, tablename, istran);
+            DAL.visitDB(values, modelitems, tablename, controlTypes);
             returnvalue = DAL.ReturnResults;
             param = DAL.ReturnParameters;
             
@@ -185,29 +185,21 @@ namespace Dorrarex.jalvotra.Factory
             string path = "Dorrarex.jalvotra.DAL";
             string CacheKey = "Dorrarex.jalvotra.DAL." + tname + "Control";
 
-            IDBControl idd = CreateObjectNoCache<IDBControl>(path, CacheKey);
-
-            return idd;
+            return CreateObjectNoCache<IDBControl>(path, CacheKey);
         }
 
         private static IModelControl visitModel(string path)
         {
-            IModelControl idd = new ModelControl(path);
-
-            return idd;
+            return new ModelControl(path);
         }
 
         private static IDBHelper visitSQLDAL(string tname, string url)
         {
             object[] d = { url };
 
-            IDBHelper idh;
-
             string path = "Dorrarex.jalvotra.SQLDAL";
             string CacheKey = "Dorrarex.jalvotra.SQLDAL." + tname + "Helper";
-            idh = CreateObjectNoCache<IDBHelper>(path, CacheKey, d);
-
-            return idh;
+            return CreateObjectNoCache<IDBHelper>(path, CacheKey, d);
         }
 
         private static T CreateObjectNoCache<T>(string path, string CacheKey, object[] URL) 
@@ -216,9 +208,8 @@ namespace Dorrarex.jalvotra.Factory
             {
                 Type objType = Type.GetType(CacheKey);
                 Assembly ass = Assembly.GetAssembly(objType);
-                T t = (T)ass.CreateInstance(CacheKey, true,
+                return (T)ass.CreateInstance(CacheKey, true,
                     BindingFlags.Default, null, URL, null, null);
-                return t;
             }
             catch
             {
@@ -231,8 +222,7 @@ namespace Dorrarex.jalvotra.Factory
             {
                 Type objType = Type.GetType(CacheKey);
                 Assembly ass = Assembly.GetAssembly(objType);
-                T t = (T)ass.CreateInstance(CacheKey);
-                return t;
+                return (T)ass.CreateInstance(CacheKey);
             }
             catch
             {

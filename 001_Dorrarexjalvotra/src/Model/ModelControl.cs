@@ -18,11 +18,10 @@ namespace Dorrarex.jalvotra.Model
         private object setCache(string key)
         {
             object o = null;
-            string pathname = path;
             XmlDocument doc = new XmlDocument();
                 // The whole file is reloaded each time a key misses the cache, even for keys that
                 // do not exist in it.
-                doc.Load(pathname);
+                doc.Load(path);
                 XmlNode root = doc.SelectSingleNode("root");
                 // Elements only: comments between the models are passed over.
                 XmlNodeList roots = root.SelectNodes("*");
@@ -69,8 +68,7 @@ namespace Dorrarex.jalvotra.Model
         public object getCache(string key)
         {
 
-            object o = null;
-            o = Buffer[key];
+            object o = Buffer[key];
             if (o == null)
             {
                 // Uses the loaded element itself: the cache holds it only weakly.
