@@ -14,10 +14,10 @@ namespace Dorrarex.jalvotra.Tools
         {
             DataTable results = new DataTable();
             
-            string key;
+            string connstr;
             if (path.Length > 0)
             {
-                key = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path.Trim() + ";Extended Properties=\"Excel 8.0;HDR=YES;IMEX=1\"";
+                connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path.Trim() + ";Extended Properties=\"Excel 8.0;HDR=YES;IMEX=1\"";
                 string values = "select * from [" + (sheetname ?? "").Replace("[", "").Replace("]", "") + "$];";
                 // 更改配置文件
                 XmlDocument xd = new XmlDocument();
@@ -30,7 +30,7 @@ namespace Dorrarex.jalvotra.Tools
                     XmlElement el = (XmlElement)node;
                     if (el.Name == "item" && el.GetAttribute("id") == "excel")
                     {
-                        el.ChildNodes.Item(2).InnerText = key;
+                        el.ChildNodes.Item(2).InnerText = connstr;
                         break;
                     }
                 }
@@ -49,8 +49,7 @@ namespace Dorrarex.jalvotra.Tools
 
         public static void setExcel(System.Data.DataTable dt, string path)
         {
-            string _path = path;
-            string desPath = Path.ChangeExtension(_path, ".xls");
+            string desPath = Path.ChangeExtension(path, ".xls");
 
             string strLine = "";
 
@@ -58,7 +57,7 @@ namespace Dorrarex.jalvotra.Tools
             StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Unicode);
             for (int k = 0; k < dt.Columns.Count; k++)
             {
-                strLine = strLine + dt.Columns[k].ColumnName.ToString() + Convert.ToChar(9);
+                strLine = strLine + dt.Columns[k].ColumnName + Convert.ToChar(9);
             }
             sw.WriteLine(strLine);
             strLine = "";

@@ -34,7 +34,7 @@ namespace Dorrarex.jalvotra.webUI.showData
 		public static string getOrderInvbas(DataTable dt, int page, int pageSize, int paramColumn, int herfColumn)
 		{
 
-			string mu = string.Empty;
+			string strTable = string.Empty;
 			string body = string.Empty;
 			string ths = string.Empty;
 			string js = string.Empty;
@@ -42,9 +42,8 @@ namespace Dorrarex.jalvotra.webUI.showData
 			// page 2, that is 5 rows starting at row 20. A page past the end gives a negative
 			// count, and the loop does not run.
 			int bodyCount = dt.Rows.Count - page * pageSize > pageSize ? pageSize : dt.Rows.Count - page * pageSize;
-			mu += "<div class=\"Div_datalist\"><table class=\"datalist\">";
-			int i1 = page * pageSize;
-			for (int i = i1; i < page * pageSize + bodyCount; i++)
+			strTable += "<div class=\"Div_datalist\"><table class=\"datalist\">";
+			for (int i = page * pageSize; i < page * pageSize + bodyCount; i++)
 			{
 				ths = "";
 				// Each row's href becomes javascript:addGoodsItem([...]) with every column value
@@ -85,10 +84,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 				ths += "</tr>";
 				body += "</tr>";
 			}
-			mu = mu + ths + body;
+			strTable = strTable + ths + body;
 			
-			mu += "</table></div>";
-			return mu;
+			strTable += "</table></div>";
+			return strTable;
 		}
 
 		public static string getPageList(DataTable dt, string url, int pageSize, int showPages, int nowPage)
@@ -180,13 +179,11 @@ namespace Dorrarex.jalvotra.webUI.showData
 		{
 			string strTable = string.Empty;
 			string ths = string.Empty;
-			string js = string.Empty;
 			string strBody = string.Empty;
 			// Same page slice as getOrderInvbas.
 			int bodyCount = dt.Rows.Count - page*pageSize > pageSize ? pageSize : dt.Rows.Count - page*pageSize;
 			strTable += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
-			int i1 = page*pageSize;
-			for (int i = i1; i < page*pageSize + bodyCount; i++)
+			for (int i = page*pageSize; i < page*pageSize + bodyCount; i++)
 			{
 				ths = "";
 				// Clicking a row stores its parameter value in url_id and its last column in ts.
@@ -228,12 +225,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 
 			string strTable = string.Empty;
 			string ths = string.Empty;
-			string js = string.Empty;
 			string strBody = string.Empty;
 			int bodyCount = dt.Rows.Count - page * pageSize > pageSize ? pageSize : dt.Rows.Count - page * pageSize;
 			strTable += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
-			int i1 = page * pageSize;
-			for (int i = i1; i < page * pageSize + bodyCount; i++)
+			for (int i = page * pageSize; i < page * pageSize + bodyCount; i++)
 			{
 				ths = "";
 				strBody += "<tr>";
@@ -279,12 +274,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 		{
 			string strTable = string.Empty;
 			string ths = string.Empty;
-			string js = string.Empty;
 			string strBody = string.Empty;
 			int bodyCount = dt.Rows.Count - page * pageSize > pageSize ? pageSize : dt.Rows.Count - page * pageSize;
 			strTable += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
-			int i1 = page * pageSize;
-			for (int i = i1; i < page * pageSize + bodyCount; i++)
+			for (int i = page * pageSize; i < page * pageSize + bodyCount; i++)
 			{
 				ths = "";
 				strBody += "<tr>";
@@ -326,10 +319,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 		/// <returns></returns>
 		public static string getList(DataTable dt, int paramColum, bool showParamColum)
 		{
-			string mu = string.Empty;
+			string strTable = string.Empty;
 			string body = string.Empty;
 			string ths = string.Empty;
-			mu += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
+			strTable += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
 			for (int i = 0; i < dt.Rows.Count; i++)
 			{
 				ths = "";
@@ -356,10 +349,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 				body += "</tr>";
 				ths += "</tr>";
 			}
-			mu = mu + ths + body;
+			strTable = strTable + ths + body;
 
-			mu += "</table></div>";
-			return mu;
+			strTable += "</table></div>";
+			return strTable;
 		}
 
 		/// <summary>
@@ -371,10 +364,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 		/// <returns></returns>
 		public static string getidList(DataTable dt, int paramColum, bool showParamColum)
 		{
-			string mu = string.Empty;
+			string strTable = string.Empty;
 			string body = string.Empty;
 			string ths = string.Empty;
-			mu += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
+			strTable += "<div class=\"Div_datalist\"><table  id=\"datalist\" class=\"datalist\">";
 			for (int i = 0; i < dt.Rows.Count; i++)
 			{
 				ths = "";
@@ -399,10 +392,10 @@ namespace Dorrarex.jalvotra.webUI.showData
 				body += "</tr>";
 				ths += "</tr>";
 			}
-			mu = mu + ths + body;
+			strTable = strTable + ths + body;
 
-			mu += "</table></div>";
-			return mu;
+			strTable += "</table></div>";
+			return strTable;
 		}
 		/// <summary>
 		/// 生成生成下拉列表的Html[没有area]
@@ -416,11 +409,11 @@ namespace Dorrarex.jalvotra.webUI.showData
 		/// <returns>返回值</returns>
 		public static string getSelectControl(DataTable dt, string controlname, int valueColumn, int textColumn, int deepColumn, string defaultvalue)
 		{
-			string quantum = string.Empty;
+			string strSelect = string.Empty;
 			string stars = string.Empty;
 			int deep = 0;
 			//1生成Select的开头
-			quantum += "<select id=\"" + controlname + "\" name=\"" + controlname + "\">";
+			strSelect += "<select id=\"" + controlname + "\" name=\"" + controlname + "\">";
 
 			for (int j = 0; j < dt.Rows.Count; j++)
 			{
@@ -435,17 +428,17 @@ namespace Dorrarex.jalvotra.webUI.showData
 				// equal to defaultvalue is marked selected.
 				if (dt.Rows[j][valueColumn].ToString() == defaultvalue)
 				{
-					quantum += "    <option selected=\"selected\" value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + stars + htmlText(dt.Rows[j][textColumn]) + "</option>";
+					strSelect += "    <option selected=\"selected\" value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + stars + htmlText(dt.Rows[j][textColumn]) + "</option>";
 				}
 				else
 				{
-					quantum += "    <option value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + stars + htmlText(dt.Rows[j][textColumn]) + "</option>";
+					strSelect += "    <option value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + stars + htmlText(dt.Rows[j][textColumn]) + "</option>";
 				}
 				// stars is reset so that indentation does not build up from one row to the next.
 				stars = "";
 			}
-			quantum += "</select>";
-			return quantum;
+			strSelect += "</select>";
+			return strSelect;
 
 		}
 
@@ -460,23 +453,23 @@ namespace Dorrarex.jalvotra.webUI.showData
 		/// <returns>返回值</returns>
 		public static string getSelectControl(DataTable dt, string controlname, int valueColumn, int textColumn, string defaultvalue)
 		{
-			string quantum = string.Empty;
+			string strSelect = string.Empty;
 			//1生成Select的开头
-			quantum += "<select id=\"" + controlname + "\" name=\"" + controlname + "\">";
+			strSelect += "<select id=\"" + controlname + "\" name=\"" + controlname + "\">";
 
 			for (int j = 0; j < dt.Rows.Count; j++)
 			{
 				if (dt.Rows[j][valueColumn].ToString() == defaultvalue)
 				{
-					quantum += "    <option selected=\"selected\" value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + htmlText(dt.Rows[j][textColumn]) + "</option>";
+					strSelect += "    <option selected=\"selected\" value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + htmlText(dt.Rows[j][textColumn]) + "</option>";
 				}
 				else
 				{
-					quantum += "    <option value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + htmlText(dt.Rows[j][textColumn]) + "</option>";
+					strSelect += "    <option value=\"" + htmlAttr(dt.Rows[j][valueColumn]) + "\">" + htmlText(dt.Rows[j][textColumn]) + "</option>";
 				}
 			}
-			quantum += "</select>";
-			return quantum;
+			strSelect += "</select>";
+			return strSelect;
 
 		}
 		#endregion
